@@ -1,0 +1,40 @@
+using TapjoyUnity;
+using UnityEngine;
+
+/// <summary>
+/// Keeps one "video" placement and requests new content after each show so a video is ready next
+/// time.
+/// </summary>
+public class TapJoyController : MonoBehaviour {
+    public static TapJoyController instance;
+    private TJPlacement p;
+    // Use this for initialization
+	void Awake () {
+        instance = this;
+        // These are static events, so they also fire for any other TJPlacement.
+        TJPlacement.OnContentShow += OnContentShow;
+        TJPlacement.OnContentDismiss += OnContentDismiss;
+        p = TJPlacement.CreatePlacement("video");
+        p.RequestContent();
+    }
+
+    public bool ShowVideoAd() {
+        if (p.IsContentReady()) {
+            p.ShowContent();
+            p.RequestContent();
+            return true;
+        }
+        else {
+            return false;
+        }
+        
+    }
+
+    public void OnContentShow(TJPlacement placement) {
+        GameManager.instance.MusicOff();
+    }
+
+    public void OnContentDismiss(TJPlacement placement) {
+        GameManager.instance.MusicOn();
+    }
+}
