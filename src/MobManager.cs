@@ -73,7 +73,7 @@ public class MobManager : SingletonBehaviour<MobManager> {
 	/// <summary>
 	/// Lane centre x for tracks 0 to 3; any other value falls back to lane 0.
 	/// </summary>
-	float TrackToX (int track) {
+	public float TrackToX (int track) {
 	
 		switch (track) {
 	
