@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 /// <summary>
 /// Holds the ad networks configured for one placement and picks which one to show, either in
@@ -37,18 +38,17 @@ public class AdPlacement {
     }
     
     /// <summary>
-    /// Reorders the three parallel lists by ascending priority. Duplicate priorities resolve to the
-    /// first matching entry, so two networks with equal priority both map to the first one.
+    /// Reorders the three parallel lists by ascending priority. The entries' indices are sorted, so
+    /// each network keeps its own showtimes and equal priorities keep their order.
     /// </summary>
     public void SortAds() {
         List<int> SortedPriority = new List<int>();
-        SortedPriority.AddRange(Priority);
-        SortedPriority.Sort();
         List<string> SortedAds = new List<string>();
         List<int> SortedShowTimes = new List<int>();
-        foreach (int i in SortedPriority) {
-            SortedAds.Add(Ads[Priority.IndexOf(i)]);
-            SortedShowTimes.Add(ShowTimes[Priority.IndexOf(i)]);
+        foreach (int i in Enumerable.Range(0, Ads.Count).OrderBy(i => Priority[i])) {
+            SortedPriority.Add(Priority[i]);
+            SortedAds.Add(Ads[i]);
+            SortedShowTimes.Add(ShowTimes[i]);
         }
         Ads = SortedAds;
         Priority = SortedPriority;
@@ -120,6 +120,10 @@ public class AdPlacement {
 			return "chartboost";
 		}
 		return "admob";
+    }
+
+    public int Count {
+        get { return Ads.Count; }
     }
 
     /// <summary>

@@ -122,13 +122,15 @@ public class AdsController : MonoBehaviour {
 
 	public bool ShowVideo(){
 		currentVideo = videoPlacement;
+		videoTries = 0;
 		string ad = currentVideo.GetAd();
 		return ShowVideo(ad);
 	}
 	
 	/// <summary>
 	/// Each network that has nothing ready hands over to the next one in priority order. An unknown
-	/// or empty name ends the chain with false.
+	/// or empty name ends the chain with false, and so does having tried each network of the
+	/// placement.
 	/// </summary>
 	bool ShowVideo(string ad){
 		if(ad == "chartboost"){
@@ -188,7 +190,12 @@ public class AdsController : MonoBehaviour {
 		return false;
 	}
 	
+	private int videoTries;
+
 	public bool ShowNextVideoAd(string ad){
+		if(++videoTries >= currentVideo.Count){
+			return false;
+		}
 		string newAd = currentVideo.getNextAd(ad);
 		MonoBehaviour.print("AdManager Video: " + ad + " Not available. Getting next ad: " + newAd);
 		return ShowVideo(newAd);
@@ -392,6 +399,8 @@ public class AdsController : MonoBehaviour {
         pause_menu.SortAds();
         become_active.SetAd("admob", 2, 0);
         become_active.SortAds();
+        game_over.SetAd("admob", 2, 0);
+        game_over.SortAds();
 
         videoPlacement.SetAd("chartboost", 2, 0);
         videoPlacement.SortAds();
