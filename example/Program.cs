@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
@@ -23,11 +24,14 @@ public static class Program {
         Console.WriteLine("== " + Application.loadedLevelName + ", banner shown: " + AdStandIn.banner);
         Input.acceleration = new Vector3(0, 0, -0.8f);
         GameManager game = GameManager.instance;
-        for (int second = 1; second <= 8; second++) {
-            Engine.Run(1);
-            Console.WriteLine("t={0}s z={1:0.0} lane={2} speed x{3:0.00} score={4} coins={5} health={6:0.00} traffic={7}", second,
-                game.playerTransform.position.z, game.playerCarBehaviour.track, game.speedMultiplier, game.score, game.coins,
-                game.health, MobBehaviour.activeMobs.Count);
+        var traffic = new HashSet<GameObject>();
+        for (int frame = 1; frame <= 8 * 60; frame++) {
+            Engine.Frame();
+            traffic.UnionWith(MobBehaviour.activeMobs);
+            if (frame % 60 != 0) continue;
+            Console.WriteLine("t={0}s z={1:0.0} lane={2} speed x{3:0.00} score={4} coins={5} health={6:0.00} traffic={7} ({8} gone)",
+                frame / 60, game.playerTransform.position.z, game.playerCarBehaviour.track, game.speedMultiplier, game.score,
+                game.coins, game.health, MobBehaviour.activeMobs.Count, traffic.Count - MobBehaviour.activeMobs.Count);
         }
 
         AdStandIn.shown.Clear();
