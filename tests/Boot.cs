@@ -42,7 +42,7 @@ static class Boot {
 
     /// <summary>Writes an ad config of the test's own.</summary>
     public static string Config(string json) {
-        string file = Path.GetTempFileName();
+        string file = Path.Combine(AppContext.BaseDirectory, "test-adconfig.json");
         File.WriteAllText(file, json);
         return file;
     }
