@@ -34,8 +34,6 @@ namespace UnityEngine {
             currentVelocity = (currentVelocity - temp * omega) * decay;
             return target + (change + temp) * decay;
         }
-
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     /// <summary>A rotation kept as Euler angles; turning a vector uses the yaw alone.</summary>
