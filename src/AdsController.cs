@@ -338,7 +338,7 @@ public class AdsController : MonoBehaviour {
 	/// Reads showtimes and priority for one network if it has an entry.
 	/// </summary>
 	void decodeAd(string adname, JSONObject json, AdPlacement place){
-		if(!json.GetField(adname).IsNull){
+		if(json.HasField(adname) && !json.GetField(adname).IsNull){
 			int showtimes = (int)(json.GetField(adname).GetField("showtimes").n);
 			int priority =  (int)(json.GetField(adname).GetField("priority").n);
 			place.SetAd(adname, showtimes, priority);
@@ -389,8 +389,8 @@ public class AdsController : MonoBehaviour {
 
 
     /// <summary>
-    /// Backup config: admob for interstitials and chartboost for video. It also lets loadGame go
-    /// on.
+    /// Backup config: admob for interstitials and banners and chartboost for video. It also lets
+    /// loadGame go on.
     /// </summary>
     void SetBackupAds(){
         main_menu.SetAd("admob", 2, 0);
@@ -401,6 +401,14 @@ public class AdsController : MonoBehaviour {
         become_active.SortAds();
         game_over.SetAd("admob", 2, 0);
         game_over.SortAds();
+        main_menu_banner.SetAd("admob", 2, 0);
+        main_menu_banner.SortAds();
+        pause_menu_banner.SetAd("admob", 2, 0);
+        pause_menu_banner.SortAds();
+        become_active_banner.SetAd("admob", 2, 0);
+        become_active_banner.SortAds();
+        game_over_banner.SetAd("admob", 2, 0);
+        game_over_banner.SortAds();
 
         videoPlacement.SetAd("chartboost", 2, 0);
         videoPlacement.SortAds();

@@ -21,7 +21,8 @@ public class AdsTests {
         Boot.Fresh(null, "chartboost");
         Boot.ToMainMenu();
         foreach (AdPlacement placement in new[] { AdsController.main_menu, AdsController.pause_menu, AdsController.become_active,
-            AdsController.game_over })
+            AdsController.game_over, AdsController.main_menu_banner, AdsController.pause_menu_banner,
+            AdsController.become_active_banner, AdsController.game_over_banner })
             Assert.Equal("admob", placement.GetAd());
         Application.LoadLevel(2);
         Assert.True(AdsController.instance.ShowVideo());
