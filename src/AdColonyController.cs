@@ -16,6 +16,10 @@ public class AdColonyController : MonoBehaviour {
 		AdColony.Configure(PluginsConfiguration.adColonyAppVersion, PluginsConfiguration.adColonyAndroidAppId, PluginsConfiguration.adColonyAndroidZoneId);
 	}
 	
+	void OnDestroy(){
+		AdColony.OnVideoFinished -= OnAdColonyAdWatched;
+	}
+	
 	/// <summary>
 	/// Music comes back whether or not the video was watched to the end.
 	/// </summary>

@@ -18,6 +18,11 @@ public class TapJoyController : MonoBehaviour {
         p.RequestContent();
     }
 
+    void OnDestroy() {
+        TJPlacement.OnContentShow -= OnContentShow;
+        TJPlacement.OnContentDismiss -= OnContentDismiss;
+    }
+
     public bool ShowVideoAd() {
         if (p.IsContentReady()) {
             p.ShowContent();

@@ -12,6 +12,10 @@ public class VungleController : MonoBehaviour {
         Vungle.onAdEndedEvent += OnVungleAdWatched;
         Vungle.init(PluginsConfiguration.vungleAndroidId, PluginsConfiguration.vungleIOSId);
     }
+
+    void OnDestroy() {
+        Vungle.onAdEndedEvent -= OnVungleAdWatched;
+    }
 	
 	// Update is called once per frame
 	void Update () {
