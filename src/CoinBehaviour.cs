@@ -8,7 +8,7 @@ public class CoinBehaviour : MonoBehaviour {
 	private Transform particle;
 	bool collected = false;
 	private Vector3 target;
-	Vector3 v = Vector3.zero;
+	Vector3 velocity = Vector3.zero;
 	
 	void Start () {
 		// Local position under the main camera that a collected coin flies to; the y is random in
@@ -61,7 +61,7 @@ public class CoinBehaviour : MonoBehaviour {
 		// move.
 		while(Vector3.Distance(transform.localPosition, target) > 0.1f){
 			if(!GameManager.instance.pause){
-				transform.localPosition = Vector3.SmoothDamp(transform.localPosition, target, ref v, 0.15f);
+				transform.localPosition = Vector3.SmoothDamp(transform.localPosition, target, ref velocity, 0.15f);
 			}
 			yield return new WaitForEndOfFrame();
 		}

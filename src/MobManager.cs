@@ -137,14 +137,14 @@ public class MobManager : SingletonBehaviour<MobManager> {
 			chosenLanes.Enqueue(GnatMisc.random.Next(4));
 			
 			// Adds 0 to 2 further distinct lanes; the loop bound is drawn again on each pass.
-			for (int i = 0; i < 0 + GnatMisc.random.Next(2) + (GnatMisc.random.Next(10) < 3 ? 1 : 0); i++) {
+			for (int i = 0; i < GnatMisc.random.Next(2) + (GnatMisc.random.Next(10) < 3 ? 1 : 0); i++) {
 				chosenLanes.Enqueue(GnatMisc.NextExcluding(GnatMisc.random, 4, chosenLanes));
 			}
 			
 			while(chosenLanes.Count != 0){
 				// Lanes 0 and 1 carry traffic moving toward the player (negative speed, turned 180
 				// degrees); lanes 2 and 3 move away from it.
-				int sign_ = chosenLanes.Peek() < 2 ? -1 : 1;
+				int sign = chosenLanes.Peek() < 2 ? -1 : 1;
 				int track = chosenLanes.Peek();
 				
 				// Spawns 70 units ahead with an x jitter of up to 0.4 each way.
@@ -153,8 +153,8 @@ public class MobManager : SingletonBehaviour<MobManager> {
 				                             GameManager.instance.playerTransform.position.z + 70f);
 				
 				if (wavesWithoutCars == 0) {
-					GameObject mob = Instantiate(GetRandomMob().mobPrefab, mobPos, Quaternion.Euler(0, 90 * (1 - sign_),0)) as GameObject;
-					mob.AddComponent<MobBehaviour>().speed = GameManager.instance.speed * MobManager.instance.ratios[track] * sign_;
+					GameObject mob = Instantiate(GetRandomMob().mobPrefab, mobPos, Quaternion.Euler(0, 90 * (1 - sign),0)) as GameObject;
+					mob.AddComponent<MobBehaviour>().speed = GameManager.instance.speed * MobManager.instance.ratios[track] * sign;
 					
 					GameObject exp = Instantiate(explosion, mobPos, Quaternion.identity) as GameObject;
 					exp.transform.parent = mob.transform;

@@ -7,15 +7,15 @@ using UnityEngine;
 /// </summary>
 public class TapJoyController : MonoBehaviour {
     public static TapJoyController instance;
-    private TJPlacement p;
+    private TJPlacement videoPlacement;
     // Use this for initialization
 	void Awake () {
         instance = this;
         // These are static events, so they also fire for any other TJPlacement.
         TJPlacement.OnContentShow += OnContentShow;
         TJPlacement.OnContentDismiss += OnContentDismiss;
-        p = TJPlacement.CreatePlacement("video");
-        p.RequestContent();
+        videoPlacement = TJPlacement.CreatePlacement("video");
+        videoPlacement.RequestContent();
     }
 
     void OnDestroy() {
@@ -24,9 +24,9 @@ public class TapJoyController : MonoBehaviour {
     }
 
     public bool ShowVideoAd() {
-        if (p.IsContentReady()) {
-            p.ShowContent();
-            p.RequestContent();
+        if (videoPlacement.IsContentReady()) {
+            videoPlacement.ShowContent();
+            videoPlacement.RequestContent();
             return true;
         }
         else {
